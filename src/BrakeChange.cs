@@ -1,0 +1,24 @@
+using UnityEngine;
+
+[System.Serializable]
+public class BrakeChange : MonoBehaviour {
+	public Texture2D ReleasedTexture;
+	public Texture2D PressedTexture;
+	public void Start () {
+	
+	}
+	
+	public void Update () {
+		bool i = true;
+	
+		// The texture follows the static Brake.BOk each frame, so it needs no touch handling of
+		// its own.
+		if(Brake.BOk == false)
+		guiTexture.texture = ReleasedTexture;
+	
+		if(Brake.BOk == i)
+		guiTexture.texture = PressedTexture;
+	
+		
+	}
+}
