@@ -150,9 +150,9 @@ public static class Example {
 				case "type": Engine.Type(line.Length > 5 ? line.Substring(5) : ""); break;
 				case "velocity": Find(w[1]).rigidbody.velocity = new Vector3(Number(w[2]), Number(w[3]), Number(w[4])); break;
 				case "collide":
-					Collision hit = new Collision { gameObject = new GameObject { layer = int.Parse(w[2]) }, relativeVelocity = new Vector3(Number(w[3]), 0, 0) };
-					hit.contacts = new[] { new ContactPoint { point = Find(w[1]).transform.position, normal = Vector3.up } };
-					Engine.Send(Find(w[1]), "OnCollisionEnter", hit);
+					GameObject hitter = Find(w[1]);
+					Engine.Send(hitter, "OnCollisionEnter", new Collision { gameObject = new GameObject { layer = int.Parse(w[2]) }, relativeVelocity = new Vector3(Number(w[3]), 0, 0),
+						contacts = new[] { new ContactPoint { point = hitter.transform.position, normal = Vector3.up } } });
 					break;
 				case "enter":
 					GameObject other = new GameObject { tag = w[2] };
