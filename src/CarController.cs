@@ -185,8 +185,7 @@ public class CarController : MonoBehaviour
         if (this.AreaText == "!money")
         {
             MonoBehaviour.print((object)RuntimeServices.op_Addition("wpisales", this.AreaText));
-            // A new coroutine starts on every frame the box still reads "!money". TimeCash
-            // replaces the text after 0.1 s, and that replacement is what stops further starts.
+            // TimeCash replaces the text at once, so "!money" starts one coroutine.
             this.StartCoroutine(this.TimeCash());
         }
 
@@ -306,8 +305,8 @@ public class CarController : MonoBehaviour
     public virtual IEnumerator TimeCash()
     {
         this.money += 100;
-        yield return (object)new WaitForSeconds(0.1f);
         this.AreaText = "!moneystop";
+        yield return (object)new WaitForSeconds(0.1f);
         this.money += 0;
     }
 

@@ -89,10 +89,9 @@ public class GameTests {
 		Assert.Equal("\"Cash:257\"", Show("gui", "label=\"Mass\" label=\"2150\" label"));
 		Do("type !money", "wait 0.3");
 		Assert.Equal("\"!moneystop\"", Show("gui", "area"));
-		string cash = Show("gui", "label=\"2150\" label");
-		Assert.True(int.Parse(cash.Trim('"').Substring(5)) > 257);
+		Assert.Equal("\"Cash:357\"", Show("gui", "label=\"2150\" label"));
 		Do("wait 0.3");
-		Assert.Equal(cash, Show("gui", "label=\"2150\" label"));
+		Assert.Equal("\"Cash:357\"", Show("gui", "label=\"2150\" label"));
 	}
 
 	[Fact]
