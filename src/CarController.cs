@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -82,116 +81,116 @@ public class CarController : MonoBehaviour
         this.car.rigidbody.mass = (float)this.carmass;
         if (this.AreaText == "/mode standart")
         {
-            MonoBehaviour.print((object)RuntimeServices.op_Addition("wpisales", this.AreaText));
+            MonoBehaviour.print("wpisales" + this.AreaText);
             this.mode = 1;
         }
 
         if (this.AreaText == "/mode drift")
         {
-            MonoBehaviour.print((object)RuntimeServices.op_Addition("wpisales", this.AreaText));
+            MonoBehaviour.print("wpisales" + this.AreaText);
             this.mode = 2;
         }
 
         if (this.AreaText == "/mode lowrider")
         {
-            MonoBehaviour.print((object)RuntimeServices.op_Addition("wpisales", this.AreaText));
+            MonoBehaviour.print("wpisales" + this.AreaText);
             this.mode = 3;
         }
 
         if (this.AreaText == "/mode ice")
         {
-            MonoBehaviour.print((object)RuntimeServices.op_Addition("wpisales", this.AreaText));
+            MonoBehaviour.print("wpisales" + this.AreaText);
             this.mode = 4;
         }
 
         if (this.AreaText == "/light off")
         {
-            MonoBehaviour.print((object)RuntimeServices.op_Addition("wpisales", this.AreaText));
+            MonoBehaviour.print("wpisales" + this.AreaText);
             this.carlights.SetActiveRecursively(false);
         }
 
         if (this.AreaText == "/light on")
         {
-            MonoBehaviour.print((object)RuntimeServices.op_Addition("wpisales", this.AreaText));
+            MonoBehaviour.print("wpisales" + this.AreaText);
             this.carlights.SetActiveRecursively(true);
         }
 
         if (this.AreaText == "/color red")
         {
-            MonoBehaviour.print((object)RuntimeServices.op_Addition("wpisales", this.AreaText));
+            MonoBehaviour.print("wpisales" + this.AreaText);
             this.carbody.renderer.sharedMaterials[1].color = this.red;
         }
 
         if (this.AreaText == "/color green")
         {
-            MonoBehaviour.print((object)RuntimeServices.op_Addition("wpisales", this.AreaText));
+            MonoBehaviour.print("wpisales" + this.AreaText);
             this.carbody.renderer.sharedMaterials[1].color = this.green;
         }
 
         if (this.AreaText == "/color black")
         {
-            MonoBehaviour.print((object)RuntimeServices.op_Addition("wpisales", this.AreaText));
+            MonoBehaviour.print("wpisales" + this.AreaText);
             this.carbody.renderer.sharedMaterials[1].color = this.black;
         }
 
         if (this.AreaText == "/color grey")
         {
-            MonoBehaviour.print((object)RuntimeServices.op_Addition("wpisales", this.AreaText));
+            MonoBehaviour.print("wpisales" + this.AreaText);
             this.carbody.renderer.sharedMaterials[1].color = this.grey;
         }
 
         if (this.AreaText == "/color blue")
         {
-            MonoBehaviour.print((object)RuntimeServices.op_Addition("wpisales", this.AreaText));
+            MonoBehaviour.print("wpisales" + this.AreaText);
             this.carbody.renderer.sharedMaterials[1].color = this.blue;
         }
 
         if (this.AreaText == "/color yellow")
         {
-            MonoBehaviour.print((object)RuntimeServices.op_Addition("wpisales", this.AreaText));
+            MonoBehaviour.print("wpisales" + this.AreaText);
             this.carbody.renderer.sharedMaterials[1].color = this.yellow;
         }
 
         if (this.AreaText == "/color cyan")
         {
-            MonoBehaviour.print((object)RuntimeServices.op_Addition("wpisales", this.AreaText));
+            MonoBehaviour.print("wpisales" + this.AreaText);
             this.carbody.renderer.sharedMaterials[1].color = this.cyan;
         }
 
         if (this.AreaText == "/color magenta")
         {
-            MonoBehaviour.print((object)RuntimeServices.op_Addition("wpisales", this.AreaText));
+            MonoBehaviour.print("wpisales" + this.AreaText);
             this.carbody.renderer.sharedMaterials[1].color = this.magenta;
         }
 
         if (this.AreaText == "/color white")
         {
-            MonoBehaviour.print((object)RuntimeServices.op_Addition("wpisales", this.AreaText));
+            MonoBehaviour.print("wpisales" + this.AreaText);
             this.carbody.renderer.sharedMaterials[1].color = this.white;
         }
 
         if (this.AreaText == "/color orange")
         {
-            MonoBehaviour.print((object)RuntimeServices.op_Addition("wpisales", this.AreaText));
+            MonoBehaviour.print("wpisales" + this.AreaText);
             this.carbody.renderer.sharedMaterials[1].color = this.orange;
         }
 
         if (this.AreaText == "/color clear")
         {
-            MonoBehaviour.print((object)RuntimeServices.op_Addition("wpisales", this.AreaText));
+            MonoBehaviour.print("wpisales" + this.AreaText);
             this.carbody.renderer.sharedMaterials[1].color = Color.clear;
         }
 
         if (this.AreaText == "!money")
         {
-            MonoBehaviour.print((object)RuntimeServices.op_Addition("wpisales", this.AreaText));
+            MonoBehaviour.print("wpisales" + this.AreaText);
             // TimeCash replaces the text at once, so "!money" starts one coroutine.
             this.StartCoroutine(this.TimeCash());
         }
 
         if (this.AreaText == "!info")
         {
-            MonoBehaviour.print((object)RuntimeServices.op_Addition("wpisales", this.AreaText));
+            MonoBehaviour.print("wpisales" + this.AreaText);
             // This overwrites the command, so "!info" fires once rather than every frame.
             this.AreaText = "PROJECT CREATED BY JOHN SAMPLE || SKYPE: SAMPLE.USER || EMAIL: USER@MAIL.EXAMPLE || SITE: STUDIO.EXAMPLE || GG: 00000000 || SEPTEMBER 2012";
         }
@@ -207,14 +206,14 @@ public class CarController : MonoBehaviour
         {
             ((CarCamera)this.carcamera.GetComponent(typeof(CarCamera))).enabled = false;
             GUI.DrawTexture(new Rect(-159, -20, 800, 480), this.background, ScaleMode.ScaleToFit, true, 0);
-            GUI.Label(new Rect(390, 250, 100, 50), RuntimeServices.op_Addition("SPEED: ", (object)CarEngine.speed), this.stylefont1);
+            GUI.Label(new Rect(390, 250, 100, 50), "SPEED: " + CarEngine.speed, this.stylefont1);
             this.AreaText = GUI.TextArea(new Rect(25, 25, 330, 18), this.AreaText, this.stylearea);
             GUI.Label(new Rect(40, 200, 100, 30), "Mass", this.stylefont1);
             // The top end is 3000 and the bottom end is 600. The int cast truncates, so 2150.9
             // becomes 2150.
             this.carmass = (int)GUI.VerticalSlider(new Rect(10, 200, 30, 60), (float)this.carmass, 3000f, 600f);
-            GUI.Label(new Rect(40, 220, 100, 30), RuntimeServices.op_Addition(string.Empty, (object)this.car.rigidbody.mass), this.stylefont1);
-            GUI.Label(new Rect(20, 120, 90, 50), RuntimeServices.op_Addition("Cash:", (object)this.money), this.stylefont1);
+            GUI.Label(new Rect(40, 220, 100, 30), this.car.rigidbody.mass.ToString(), this.stylefont1);
+            GUI.Label(new Rect(20, 120, 90, 50), "Cash:" + this.money, this.stylefont1);
             if (GUI.Button(new Rect(380, 25, 50, 50), "CLEAR", this.stylefont1))
                 this.AreaText = string.Empty;
             if (GUI.Button(new Rect(400, 120, 90, 50), "CONTACT", this.stylefont1))
