@@ -78,7 +78,7 @@ public class CarController : MonoBehaviour
             this.g = 1;
         // The slider value is pushed into the rigidbody every frame, so any other change to the
         // car's mass is overwritten on the next Update.
-        this.car.rigidbody.mass = (float)this.carmass;
+        this.car.rigidbody.mass = this.carmass;
         if (this.AreaText == "/mode standart")
         {
             MonoBehaviour.print("wpisales" + this.AreaText);
@@ -211,7 +211,7 @@ public class CarController : MonoBehaviour
             GUI.Label(new Rect(40, 200, 100, 30), "Mass", this.stylefont1);
             // The top end is 3000 and the bottom end is 600. The int cast truncates, so 2150.9
             // becomes 2150.
-            this.carmass = (int)GUI.VerticalSlider(new Rect(10, 200, 30, 60), (float)this.carmass, 3000f, 600f);
+            this.carmass = (int)GUI.VerticalSlider(new Rect(10, 200, 30, 60), this.carmass, 3000f, 600f);
             GUI.Label(new Rect(40, 220, 100, 30), this.car.rigidbody.mass.ToString(), this.stylefont1);
             GUI.Label(new Rect(20, 120, 90, 50), "Cash:" + this.money, this.stylefont1);
             if (GUI.Button(new Rect(380, 25, 50, 50), "CLEAR", this.stylefont1))
@@ -305,22 +305,18 @@ public class CarController : MonoBehaviour
     {
         this.money += 100;
         this.AreaText = "!moneystop";
-        yield return (object)new WaitForSeconds(0.1f);
+        yield return new WaitForSeconds(0.1f);
         this.money += 0;
     }
 
     public virtual void OnCollisionEnter(Collision collision)
     {
-        ContactPoint ua;
-        int a = 0;
-        ContactPoint[] b = collision.contacts;
-        int c = ((Array)b).Length;
-        for (; a < c; a++)
-            Debug.DrawRay((ua = b[a]).point, ua.normal, Color.white);
+        foreach (ContactPoint contact in collision.contacts)
+            Debug.DrawRay(contact.point, contact.normal, Color.white);
         // Only layer 8 pays. A contact pays 7 when the relative speed is strictly above 4, so
         // exactly 4 pays nothing.
         if (collision.gameObject.layer == 8)
-            if (!(collision.relativeVelocity.magnitude <= 4))
+            if (collision.relativeVelocity.magnitude > 4)
                 this.money += 7;
     }
 }
