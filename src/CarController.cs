@@ -33,7 +33,7 @@ public class CarController : MonoBehaviour
 
     private int money;
 
-    private int g;
+    private int screenOpen;
 
     private int mode;
 
@@ -74,8 +74,8 @@ public class CarController : MonoBehaviour
     /// </summary>
     public virtual void Update()
     {
-        if (this.g == 0 && Input.GetKeyDown("m"))
-            this.g = 1;
+        if (this.screenOpen == 0 && Input.GetKeyDown("m"))
+            this.screenOpen = 1;
         // The slider value is pushed into the rigidbody every frame, so any other change to the
         // car's mass is overwritten on the next Update.
         this.car.rigidbody.mass = this.carmass;
@@ -198,11 +198,11 @@ public class CarController : MonoBehaviour
 
     public virtual void OnGUI()
     {
-        // g is 0 while the screen is closed and 1 while it is open. The "m" key in Update and this
-        // button both open it.
-        if (this.g == 0 && GUI.Button(new Rect(0, 5, 100, 20), "Open", this.stylefont1))
-            this.g = 1;
-        if (this.g == 1)
+        // screenOpen is 0 while the screen is closed and 1 while it is open. The "m" key in Update
+        // and this button both open it.
+        if (this.screenOpen == 0 && GUI.Button(new Rect(0, 5, 100, 20), "Open", this.stylefont1))
+            this.screenOpen = 1;
+        if (this.screenOpen == 1)
         {
             ((CarCamera)this.carcamera.GetComponent(typeof(CarCamera))).enabled = false;
             GUI.DrawTexture(new Rect(-159, -20, 800, 480), this.background, ScaleMode.ScaleToFit, true, 0);
@@ -221,7 +221,7 @@ public class CarController : MonoBehaviour
             if (GUI.Button(new Rect(198, 240, 50, 50), "EXIT", this.stylefont1))
             {
                 ((CarCamera)this.carcamera.GetComponent(typeof(CarCamera))).enabled = true;
-                this.g = 0;
+                this.screenOpen = 0;
             }
         }
 
