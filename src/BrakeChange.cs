@@ -9,14 +9,13 @@ public class BrakeChange : MonoBehaviour {
 	}
 	
 	public void Update () {
-		bool i = true;
 	
 		// The texture follows the static Brake.BOk each frame, so it needs no touch handling of
 		// its own.
 		if(Brake.BOk == false)
 		guiTexture.texture = ReleasedTexture;
 	
-		if(Brake.BOk == i)
+		if(Brake.BOk)
 		guiTexture.texture = PressedTexture;
 	
 		

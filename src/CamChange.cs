@@ -20,14 +20,13 @@ public class CamChange : MonoBehaviour {
 	
 	
 	public void Update () {
-		bool target1 = true;
 	
 		
 	
 
 	{
 	// A win forces camera 5 every frame, overriding the cycle.
-	if(Man.Win == target1)
+	if(Man.Win)
 	ChangeCam = 5;
 	int count = Input.touchCount;
     if ( count > 0 )

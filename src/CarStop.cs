@@ -8,11 +8,10 @@ public class CarStop : MonoBehaviour {
 	}
 	
 	public void Update () {
-		bool i = true;
 		
 		// Detaching Walks on crash, win or timeout leaves it in place while its parent keeps
 		// moving.
-		if(Crack.CrackOver == i || Man.Win == i || Hbar.TimeOver == i)
+		if(Crack.CrackOver || Man.Win || Hbar.TimeOver)
 		Walks.transform.parent = null;
 		
 	}

@@ -20,7 +20,6 @@ public class Crack : MonoBehaviour {
 	}
 	
 	public void Update () {
-		bool i = true;
 		
 		
 		// Before the start signal the boat is frozen kinematic; after it, the checks below decide.
@@ -28,21 +27,21 @@ public class Crack : MonoBehaviour {
 			this.Boat.rigidbody.isKinematic = true;
 			
 		
-		if(GameStart.StartCanGo2 == i)
+		if(GameStart.StartCanGo2)
 			this.Boat.rigidbody.isKinematic = false;
 			
 		// Any end state hides both stones.
-		if(Hbar.TimeOver == i || Man.Win == i || CrackOver == i)
+		if(Hbar.TimeOver || Man.Win || CrackOver)
 		{
 			StoneFirst.active = false;
 			StoneSecond.active = false;
 		}
 		
-		if(GameStart.StartCanGo2 == i)
+		if(GameStart.StartCanGo2)
 	{	
 		// Once started, any end state or pause freezes the boat, and it moves again only when none
 		// of them hold.
-		if(Hbar.TimeOver == i || GameButton.PauseOk == i || Man.Win == i || CrackOver == i)
+		if(Hbar.TimeOver || GameButton.PauseOk || Man.Win || CrackOver)
 		this.Boat.rigidbody.isKinematic = true;
 		
 	if(Hbar.TimeOver == false && GameButton.PauseOk == false && Man.Win == false && CrackOver == false)

@@ -8,11 +8,10 @@ public class CrackAn : MonoBehaviour {
 	}
 	
 	public void Update () {
-		bool i = true;
 		
 		// Crack.CrackAnn works as a one-shot signal: it is cleared after the animation and sound
 		// play once.
-		if(Crack.CrackAnn == i)
+		if(Crack.CrackAnn)
 		{
 		animation.Play("CarAn");
 		audio.PlayOneShot(CollectSound);

@@ -9,7 +9,7 @@ public class DeadCam : MonoBehaviour {
 	
 	public void Update () {
 		// Crack sets ShotShock on a crash; the dead camera then stays on.
-		if(ShotShock == true)
+		if(ShotShock)
 			camera.enabled = true;
 	}
 }
