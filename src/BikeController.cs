@@ -39,7 +39,7 @@ public class BikeController : MonoBehaviour {
 	private float steerLean;	// Lean to accumulate steering, here is the steering accumulative
 	private float steerAmount;	// the steering amount
 
-	private object defaultForkAngle;// needed to reset the fork angle back to original because it was tilting weirdly
+	private Quaternion defaultForkAngle;// needed to reset the fork angle back to original because it was tilting weirdly
 	private object forkSteeringPoint; // not currently in use
 
 	public BikeController() {
@@ -58,7 +58,7 @@ public class BikeController : MonoBehaviour {
 		if(!frontWheel.gameObject.GetComponent(typeof(MeshFilter))) return;
 		if(!rearWheel.gameObject.GetComponent(typeof(MeshFilter))) return;
 		// Add Rigidbody for physical forces
-		Rigidbody r = (Rigidbody) gameObject.AddComponent(typeof(Rigidbody));
+		gameObject.AddComponent(typeof(Rigidbody));
 		// Add the Custom Mesh
 		MeshCollider c = (MeshCollider) col.gameObject.AddComponent(typeof(MeshCollider));
 		c.convex = true;
@@ -69,7 +69,7 @@ public class BikeController : MonoBehaviour {
 		rearWheelSize = ((MeshFilter) rearWheel.gameObject.GetComponent(typeof(MeshFilter))).mesh.bounds.size;
 
 		// Define a temporary object for the Raked Front Fork (don't ask).
-		Transform forkGuide = ((GameObject)new GameObject()).transform;
+		Transform forkGuide = new GameObject().transform;
 		forkGuide.parent = frontFork;
 		forkGuide.localPosition = Vector3.zero;
 		forkGuide.Rotate(new Vector3(-rake,0f,0f));
@@ -169,7 +169,7 @@ public class BikeController : MonoBehaviour {
 		transform.localEulerAngles = leanAngles;
 
 		// Reset Forkangle. otherwise it leans on hard stops
-		frontFork.localRotation = (Quaternion) defaultForkAngle;
+		frontFork.localRotation = defaultForkAngle;
 
 		// Save Rotation
 		angX = transform.localEulerAngles.x;
